@@ -5,10 +5,6 @@ using log4net.Config;
 
 namespace DorreFen
 {
-    /// <summary>
-    /// Only Info writes anything; the Debug, Warn, Error and Fatal overloads discard their
-    /// arguments.
-    /// </summary>
     public class DorreFen
     {
         public static DorreFen getDorreFen(Type classType)
@@ -59,12 +55,14 @@ namespace DorreFen
 
         public void Debug(string username, string message)
         {
-            
+            log4net.MDC.Set("log_user", username);
+            _Log.Debug(message);
         }
 
         public void Debug(string username, string message, Exception ex)
         {
-
+            log4net.MDC.Set("log_user", username);
+            _Log.Debug(message, ex);
         }
 
         /// <summary>
@@ -94,32 +92,38 @@ namespace DorreFen
 
         public void Warn(string username, string message)
         {
-
+            log4net.MDC.Set("log_user", username);
+            _Log.Warn(message);
         }
 
         public void Warn(string username, string message, Exception ex)
         {
-
+            log4net.MDC.Set("log_user", username);
+            _Log.Warn(message, ex);
         }
 
         public void Error(string username, string message)
         {
-
+            log4net.MDC.Set("log_user", username);
+            _Log.Error(message);
         }
 
         public void Error(string username, string message, Exception ex)
         {
-
+            log4net.MDC.Set("log_user", username);
+            _Log.Error(message, ex);
         }
 
         public void Fatal(string username, string message)
         {
-
+            log4net.MDC.Set("log_user", username);
+            _Log.Fatal(message);
         }
 
         public void Fatal(string username, string message, Exception ex)
         {
-
+            log4net.MDC.Set("log_user", username);
+            _Log.Fatal(message, ex);
         }
     }
 }
